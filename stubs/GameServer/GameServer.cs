@@ -1,0 +1,54 @@
+// Stand-in for the game's server: answers the menu's POST forms on http://localhost:PORT/ from a JSON
+// data file (one player, settings, two leaderboards, strings), keeping what is sent to it in memory.
+using System.Net;
+using System.Text.Json.Nodes;
+using System.Web;
+
+public static class GameServer {
+
+    static void Main(string[] args) {
+        int port = args.Length > 0 ? int.Parse(args[0]) : 8080;
+        Start(port, args.Length > 1 ? args[1] : Path.Combine(AppContext.BaseDirectory, "data.json"));
+        Console.WriteLine($"Game server on http://localhost:{port}/");
+        Thread.Sleep(Timeout.Infinite);
+    }
+
+    public static HttpListener Start(int port, string dataFile) {
+        JsonNode data = JsonNode.Parse(File.ReadAllText(dataFile));
+        List<DateTime> logins = new List<DateTime>();
+        HttpListener listener = new HttpListener();
+        listener.Prefixes.Add($"http://localhost:{port}/");
+        listener.Start();
+        new Thread(() => {
+            while (listener.IsListening) {
+                try { Answer(listener.GetContext(), data, logins); } catch (HttpListenerException) { }
+            }
+        }) { IsBackground = true }.Start();
+        return listener;
+    }
+
+    static void Answer(HttpListenerContext context, JsonNode data, List<DateTime> logins) {
+        var form = HttpUtility.ParseQueryString(new StreamReader(context.Request.InputStream).ReadToEnd());
+        DateTime now = DateTime.UtcNow;
+        int days = (8 - (int)now.DayOfWeek) % 7;
+        string answer = context.Request.Url.AbsolutePath switch {
+            "/login.php" => Login(data, logins, now),
+            "/stat.php" => logins.Count(t => t > now.AddMinutes(-15)).ToString(),
+            // The season ends on Monday 00:00 UTC.
+            "/timeinfo.php" => ((int)(now.Date.AddDays(days == 0 ? 7 : days) - now).TotalMinutes).ToString(),
+            "/achievements.php" => (string)(data["User"]["achievements"] = form["ach"]),
+            "/changeavatar.php" => (string)(data["User"]["avatar"] = form["avatar"]),
+            "/strings.php" => data["Strings"][form["lang"] ?? ""]?.ToJsonString(),
+            _ => null
+        };
+        context.Response.StatusCode = answer == null ? 404 : 200;
+        using (StreamWriter writer = new StreamWriter(context.Response.OutputStream)) writer.Write(answer);
+    }
+
+    static string Login(JsonNode data, List<DateTime> logins, DateTime now) {
+        logins.Add(now);
+        JsonObject login = data.DeepClone().AsObject();
+        login.Remove("Strings");
+        return login.ToJsonString();
+    }
+}

@@ -1,0 +1,33 @@
+// Stand-in for Unity's UnityWebRequest: real HTTP through HttpClient, done when the request is sent,
+// so the coroutine that yields it goes on with the answer in the next frame.
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
+
+namespace UnityEngine.Networking;
+
+public class UnityWebRequest {
+    static readonly HttpClient client = new HttpClient();
+    string url;
+    Dictionary<string, string> form;
+    public string error;
+    public DownloadHandler downloadHandler = new DownloadHandler();
+
+    public static UnityWebRequest Post(string uri, Dictionary<string, string> formFields) => new UnityWebRequest { url = uri, form = formFields };
+
+    public AsyncOperation SendWebRequest() {
+        try {
+            HttpResponseMessage response = client.PostAsync(url, new FormUrlEncodedContent(form)).Result;
+            downloadHandler.text = response.Content.ReadAsStringAsync().Result;
+            if (!response.IsSuccessStatusCode) error = "HTTP/1.1 " + (int)response.StatusCode;
+        }
+        catch (AggregateException e) {
+            error = e.InnerException.Message;
+        }
+        return new AsyncOperation();
+    }
+}
+
+public class DownloadHandler {
+    public string text;
+}
