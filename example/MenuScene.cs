@@ -1,5 +1,4 @@
-// The host's part, done by Unity and the menu scene file in the game: builds the menu scene in code
-// with every field wired, loads it, runs frames of 0.02 s and takes typed commands, printing the screen.
+// The host's part (Unity and the scene file in the game): builds and runs the menu scene, takes commands.
 using System;
 using System.Globalization;
 using System.IO;

@@ -4,7 +4,5 @@ public class DebugScript : MonoBehaviour {
 
     public GameObject debugPanel;
 
-    public void EnableDebugMode() {
-        debugPanel.SetActive(true);
-    }
+    public void EnableDebugMode() => debugPanel.SetActive(true);
 }

@@ -9,15 +9,9 @@ public class GoogleAnalyticsScript : MonoBehaviour {
         DontDestroyOnLoad(gameObject);
     }
 
-    public void LogEvent(string category, string action, string label, long value) {
-        Analytics.LogEvent(category, action, label, value);
-    }
+    public void LogEvent(string category, string action, string label, long value) => Analytics.LogEvent(category, action, label, value);
 
-    public void LogFirebaseEvent(string eventName, string parameter, float value) {
-        Analytics.LogEvent(eventName, parameter, value);
-    }
+    public void LogFirebaseEvent(string eventName, string parameter, float value) => Analytics.LogEvent(eventName, parameter, value);
 
-    public void LogUserTypeFirebase() {
-        Analytics.LogEvent("userType", PlayerPrefsManager.GetRealPro());
-    }
+    public void LogUserTypeFirebase() => Analytics.LogEvent("userType", PlayerPrefsManager.GetRealPro());
 }

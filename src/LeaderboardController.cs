@@ -8,13 +8,9 @@ public class LeaderboardController : MonoBehaviour {
     public Text leaderboardText;
     public Text prevSeasonText;
 
-    public void ParseLeaderboardData(JsonData data) {
-        leaderboardText.text = Lines(data);
-    }
+    public void ParseLeaderboardData(JsonData data) => leaderboardText.text = Lines(data);
 
-    public void ParsePrevSeasonData(JsonData data) {
-        prevSeasonText.text = Lines(data);
-    }
+    public void ParsePrevSeasonData(JsonData data) => prevSeasonText.text = Lines(data);
 
     // A line per entry: "rank. nick rating".
     string Lines(JsonData data) {

@@ -107,7 +107,6 @@ public class MenuController : MonoBehaviour {
             AdManager.ShowRewarded();
 
         SetBanStatus();
-        DisableRewardedIfPro();
 
         // The analytics object is created at the top of Start if it is missing, so the instance
         // exists here.

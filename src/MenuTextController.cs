@@ -6,11 +6,7 @@ public class MenuTextController : MonoBehaviour {
     public Text onlineCountText;
     public Text levelText;
 
-    public void SetOnlineCountText(string count) {
-        onlineCountText.text = LanguageScript.strings["online"] + count;
-    }
+    public void SetOnlineCountText(string count) => onlineCountText.text = LanguageScript.strings["online"] + count;
 
-    public void SetLevelText() {
-        levelText.text = LanguageScript.strings["level"] + PlayerPrefsManager.GetLevel().level;
-    }
+    public void SetLevelText() => levelText.text = LanguageScript.strings["level"] + PlayerPrefsManager.GetLevel().level;
 }

@@ -6,13 +6,9 @@ public class Movements : MonoBehaviour {
 
     public static Movements instance;
 
-    void Awake() {
-        instance = this;
-    }
+    void Awake() => instance = this;
 
-    public void move(Action action, float delay) {
-        StartCoroutine(MoveThread(action, delay));
-    }
+    public void move(Action action, float delay) => StartCoroutine(MoveThread(action, delay));
 
     IEnumerator MoveThread(Action action, float delay) {
         yield return new WaitForSeconds(delay);

@@ -9,29 +9,17 @@ public class PopupManager : MonoBehaviour {
     public GameObject infoPopup;
     public GameObject languageScreen;
 
-    void Awake() {
-        instance = this;
-    }
+    void Awake() => instance = this;
 
-    public void OpenSettingsPopup(float time) {
-        Open(settingsPopup, time);
-    }
+    public void OpenSettingsPopup(float time) => Open(settingsPopup, time);
 
-    public void CloseSettingsPopup(float time) {
-        StartCoroutine(CloseThread(settingsPopup, time));
-    }
+    public void CloseSettingsPopup(float time) => StartCoroutine(CloseThread(settingsPopup, time));
 
-    public void OpenInfoPopup(float time) {
-        Open(infoPopup, time);
-    }
+    public void OpenInfoPopup(float time) => Open(infoPopup, time);
 
-    public void CloseInfoPopup(float time) {
-        StartCoroutine(CloseThread(infoPopup, time));
-    }
+    public void CloseInfoPopup(float time) => StartCoroutine(CloseThread(infoPopup, time));
 
-    public void OpenLanguageScreen() {
-        languageScreen.SetActive(true);
-    }
+    public void OpenLanguageScreen() => languageScreen.SetActive(true);
 
     void Open(GameObject popup, float time) {
         popup.SetActive(true);

@@ -4,7 +4,5 @@ public class PopupView : MonoBehaviour {
 
     public GameObject ratePopup;
 
-    public void OpenRatePopup() {
-        ratePopup.SetActive(true);
-    }
+    public void OpenRatePopup() => ratePopup.SetActive(true);
 }

@@ -7,9 +7,7 @@ public class ShopController : MonoBehaviour {
     public Transform itemHolder;
     public Sprite[] avatars;
 
-    void Awake() {
-        instance = this;
-    }
+    void Awake() => instance = this;
 
     // An item per avatar, named by its index.
     public void CreateAvatars() {

@@ -7,9 +7,7 @@ public class SoundManager : MonoBehaviour {
     public AudioClip mainTheme;
     public AudioClip click;
 
-    void Awake() {
-        instance = this;
-    }
+    void Awake() => instance = this;
 
     public void PlayMainTheme() {
         musicSource.clip = mainTheme;
@@ -17,7 +15,5 @@ public class SoundManager : MonoBehaviour {
         musicSource.Play();
     }
 
-    public void Click() {
-        musicSource.PlayOneShot(click);
-    }
+    public void Click() => musicSource.PlayOneShot(click);
 }

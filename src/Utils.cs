@@ -27,13 +27,9 @@ public static class Utils {
         return Tween(time, k => t.localRotation = Quaternion.Lerp(start, Quaternion.Euler(0, 0, angle), k));
     }
 
-    public static IEnumerator FadeImage(float alpha, float time, Image image) {
-        return Fade(alpha, time, image);
-    }
+    public static IEnumerator FadeImage(float alpha, float time, Image image) => Fade(alpha, time, image);
 
-    public static IEnumerator FadeText(float alpha, float time, Text text) {
-        return Fade(alpha, time, text);
-    }
+    public static IEnumerator FadeText(float alpha, float time, Text text) => Fade(alpha, time, text);
 
     static IEnumerator Fade(float alpha, float time, Graphic graphic) {
         float start = graphic.color.a;
@@ -49,11 +45,7 @@ public static class Utils {
         step(1f);
     }
 
-    public static Sprite GetLogo(string language) {
-        return Resources.Load<Sprite>("Logos/" + language);
-    }
+    public static Sprite GetLogo(string language) => Resources.Load<Sprite>("Logos/" + language);
 
-    public static void LoadScene(string sceneName) {
-        SceneManager.LoadScene(sceneName);
-    }
+    public static void LoadScene(string sceneName) => SceneManager.LoadScene(sceneName);
 }

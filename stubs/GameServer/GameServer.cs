@@ -1,5 +1,4 @@
-// Stand-in for the game's server: answers the menu's POST forms on http://localhost:PORT/ from a JSON
-// data file (one player, settings, two leaderboards, strings), keeping what is sent to it in memory.
+// Stand-in for the game's server: answers the menu's forms from a JSON data file, kept in memory.
 using System.Net;
 using System.Text.Json.Nodes;
 using System.Web;
@@ -15,7 +14,7 @@ public static class GameServer {
 
     public static HttpListener Start(int port, string dataFile) {
         JsonNode data = JsonNode.Parse(File.ReadAllText(dataFile));
-        List<DateTime> logins = new List<DateTime>();
+        List<DateTime> logins = new();
         HttpListener listener = new HttpListener();
         listener.Prefixes.Add($"http://localhost:{port}/");
         listener.Start();
@@ -32,7 +31,7 @@ public static class GameServer {
         DateTime now = DateTime.UtcNow;
         int days = (8 - (int)now.DayOfWeek) % 7;
         string answer = context.Request.Url.AbsolutePath switch {
-            "/login.php" => Login(data, logins, now),
+            "/login.php" => Login(data, logins),
             "/stat.php" => logins.Count(t => t > now.AddMinutes(-15)).ToString(),
             // The season ends on Monday 00:00 UTC.
             "/timeinfo.php" => ((int)(now.Date.AddDays(days == 0 ? 7 : days) - now).TotalMinutes).ToString(),
@@ -45,8 +44,8 @@ public static class GameServer {
         using (StreamWriter writer = new StreamWriter(context.Response.OutputStream)) writer.Write(answer);
     }
 
-    static string Login(JsonNode data, List<DateTime> logins, DateTime now) {
-        logins.Add(now);
+    static string Login(JsonNode data, List<DateTime> logins) {
+        logins.Add(DateTime.UtcNow);
         JsonObject login = data.DeepClone().AsObject();
         login.Remove("Strings");
         return login.ToJsonString();

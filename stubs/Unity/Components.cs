@@ -1,10 +1,8 @@
-// Stand-in for Unity's art, audio and UI components: Sprite, AudioClip, AudioSource (records what it
-// plays), Animator, and the UI's Image, Text and Button. Nothing is drawn or heard: the host prints them.
+// Stand-in for Unity's art, audio and UI components: nothing is drawn or heard, the host prints them.
 using System.Collections.Generic;
 
 namespace UnityEngine {
     public class Sprite : Object { }
-
     public class AudioClip : Object { }
 
     public class AudioSource : Behaviour {

@@ -1,5 +1,4 @@
-// Stand-in for Unity's player loop and scene loading, with the host's side of it: the example and
-// the tests register scenes, tick frames, send pause and key presses, and print the screen as text.
+// Stand-in for Unity's player loop and scene loading; the host ticks frames and prints the screen.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -27,7 +26,6 @@ public static class Engine {
 
     internal static void Wake() => Each(b => !b.awoken && (b.awoken = true), "Awake");
 
-    // Unloads all but the objects kept by DontDestroyOnLoad, builds the registered scene, then wakes it.
     public static void Load(string name) {
         roots.Where(r => !r.gameObject.kept).ToList().ForEach(r => r.gameObject.Kill());
         sceneName = name;
@@ -58,13 +56,12 @@ public static class Engine {
     }
 
     internal static void Step(MonoBehaviour owner, IEnumerator routine) {
-        if (routine.MoveNext()) coroutines.Add((owner, routine, now + (routine.Current is WaitForSeconds w ? w.seconds : 0f)));
+        if (routine.MoveNext()) coroutines.Add((owner, routine, now + (routine.Current is WaitForSeconds w ? w.seconds : 1e-5)));
     }
 
     public static void Pause(bool paused) => Each(b => true, "OnApplicationPause", paused);
     public static void PressKey(KeyCode key) => Input.down.Add(key);
 
-    // The screen as text: every active object, indented under its parent, with what it shows.
     public static string Print() {
         StringBuilder text = new StringBuilder("scene " + sceneName + ", time " + Object.F(Time.time) + "\n");
         roots.ForEach(r => Print(r, "", text));

@@ -1,11 +1,9 @@
-// Stand-in for Unity's math types: vectors, rotations (kept as Euler angles), colors, Mathf and Random.
+// Stand-in for Unity's math types; a rotation is kept as Euler angles.
 using System;
 
 namespace UnityEngine;
 
-public struct Vector2(float x, float y) {
-    public float x = x, y = y;
-}
+public struct Vector2(float x, float y) { public float x = x, y = y; }
 
 public struct Vector3(float x, float y, float z) {
     public float x = x, y = y, z = z;
@@ -30,10 +28,5 @@ public struct Color(float r, float g, float b, float a) {
     public static Color white => new Color(1f, 1f, 1f, 1f);
 }
 
-public static class Mathf {
-    public static float Lerp(float a, float b, float t) => a + (b - a) * Math.Clamp(t, 0f, 1f);
-}
-
-public static class Random {
-    public static float Range(float min, float max) => min + (float)System.Random.Shared.NextDouble() * (max - min);
-}
+public static class Mathf { public static float Lerp(float a, float b, float t) => a + (b - a) * Math.Clamp(t, 0f, 1f); }
+public static class Random { public static float Range(float min, float max) => min + (float)System.Random.Shared.NextDouble() * (max - min); }

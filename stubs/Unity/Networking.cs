@@ -1,5 +1,4 @@
-// Stand-in for Unity's UnityWebRequest: real HTTP through HttpClient, done when the request is sent,
-// so the coroutine that yields it goes on with the answer in the next frame.
+// Stand-in for UnityWebRequest: real HTTP, done when sent, so the answer is there next frame.
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -28,6 +27,4 @@ public class UnityWebRequest {
     }
 }
 
-public class DownloadHandler {
-    public string text;
-}
+public class DownloadHandler { public string text; }

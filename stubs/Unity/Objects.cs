@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine's object model: objects, game objects, components, the transform tree
-// and MonoBehaviour. A destroyed object compares equal to null, as in Unity.
+// Stand-in for Unity's object model: objects (a destroyed one equals null), components, transforms.
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
@@ -15,7 +14,6 @@ public class Object {
     public static bool operator ==(Object a, Object b) => a is null || a.destroyed ? b is null || b.destroyed : ReferenceEquals(a, b);
     public static bool operator !=(Object a, Object b) => !(a == b);
 
-    // Clones the object with its children and components; an active clone wakes at once.
     public static GameObject Instantiate(GameObject original, Transform parent = null) {
         GameObject copy = Clone(original, parent);
         Engine.Wake();
@@ -67,7 +65,6 @@ public class GameObject : Object {
 
     public void SendMessage(string method) => components.OfType<MonoBehaviour>().ToList().ForEach(b => b.Call(method));
 
-    // Finds an active object by its path from a root, such as "Canvas/MenuHolder/Menu2".
     public static GameObject Find(string path) {
         string[] names = path.Split('/');
         Transform t = Engine.roots.Find(r => r.gameObject.name == names[0]);
@@ -95,18 +92,14 @@ public class Component : Object {
         return copy;
     }
 
-    // What the component shows on the printed screen.
     internal virtual string Describe() => "";
 }
 
-public class Behaviour : Component {
-    public bool enabled = true;
-}
+public class Behaviour : Component { public bool enabled = true; }
 
 public class MonoBehaviour : Behaviour {
     internal bool awoken, started;
 
-    // Runs the coroutine at once up to its first yield; the engine resumes it frame by frame.
     public void StartCoroutine(IEnumerator routine) => Engine.Step(this, routine);
 
     internal void Call(string method, params object[] args) {
@@ -124,7 +117,6 @@ public class Transform : Component, IEnumerable {
     internal List<Transform> Siblings => parent == null ? Engine.roots : parent.children;
     public Vector3 position => parent == null ? localPosition : parent.position + localPosition;
 
-    // Keeps the world position unless told otherwise, as Unity's does.
     public void SetParent(Transform p, bool worldPositionStays = true) {
         Vector3 world = position;
         Siblings.Remove(this);
@@ -142,6 +134,4 @@ public class Transform : Component, IEnumerable {
         + (localRotation.eulerAngles.z == 0f ? "" : " rot " + F(localRotation.eulerAngles.z));
 }
 
-public class RectTransform : Transform {
-    public Vector2 sizeDelta;
-}
+public class RectTransform : Transform { public Vector2 sizeDelta; }

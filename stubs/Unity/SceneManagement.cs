@@ -1,4 +1,4 @@
-// Stand-in for Unity's SceneManager: the load takes effect at the end of the frame, as Unity's does.
+// Stand-in for Unity's SceneManager: the load happens at the end of the frame, as in Unity.
 namespace UnityEngine.SceneManagement;
 
 public static class SceneManager {

@@ -1,5 +1,4 @@
-// Stand-in for Unity's engine services: time, logging, input, screen, the app's data folder,
-// PlayerPrefs (kept in a file in that folder) and Resources (blank placeholders: the art is missing).
+// Stand-in for Unity's services; PlayerPrefs live in a file, Resources are blank placeholders.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -13,15 +12,9 @@ public static class Time {
     public static float time => (float)Engine.now;
 }
 
-public class WaitForSeconds(float seconds) {
-    internal readonly float seconds = seconds;
-}
-
+public class WaitForSeconds(float seconds) { internal readonly float seconds = seconds; }
 public class AsyncOperation { }
-
-public class Logger {
-    public bool logEnabled = true;
-}
+public class Logger { public bool logEnabled = true; }
 
 public static class Debug {
     public static readonly Logger unityLogger = new Logger();
@@ -31,24 +24,15 @@ public static class Debug {
 }
 
 public enum KeyCode { X }
-
 public static class Input {
     public static bool multiTouchEnabled = true;
     internal static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
     public static bool GetKeyDown(KeyCode key) => down.Contains(key);
 }
 
-public static class SleepTimeout {
-    public const int NeverSleep = -1;
-}
-
-public static class Screen {
-    public static int sleepTimeout, width = 1080, height = 1920;
-}
-
-public static class Application {
-    public static string persistentDataPath = ".";
-}
+public static class SleepTimeout { public const int NeverSleep = -1; }
+public static class Screen { public static int sleepTimeout, width = 1080, height = 1920; }
+public static class Application { public static string persistentDataPath = "."; }
 
 public static class PlayerPrefs {
     static string loadedFrom;
@@ -78,6 +62,4 @@ public static class PlayerPrefs {
     public static void SetString(string key, string value) => Set(key, value);
 }
 
-public static class Resources {
-    public static T Load<T>(string path) where T : Object, new() => new T { name = path };
-}
+public static class Resources { public static T Load<T>(string path) where T : Object, new() => new T { name = path }; }

@@ -1,6 +1,5 @@
-// Stand-ins for the mobile ad network's SDK and the analytics services (Google Analytics, Firebase).
-// The banner is only hidden; a rewarded ad is ready at start and again 10 s of engine time after one
-// was shown, and showing a ready one pays out at once. Each analytics event becomes a log line.
+// Stand-ins for the ad network (a rewarded ad is ready again 10 s after one is shown, and pays out at
+// once) and the analytics services (Google Analytics, Firebase: each event is a log line).
 using System;
 using System.Collections.Generic;
 
