@@ -1,7 +1,10 @@
 // The host's part (Unity and the scene file in the game): builds and runs the menu scene, takes commands.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -51,96 +54,91 @@ public static class MenuScene {
         for (int i = 0; i < Math.Round(seconds / Frame); i++) Engine.Tick(Frame);
     }
 
-    static GameObject Make(string name, Transform parent, bool active = true, float y = 0f) {
-        GameObject go = new GameObject(name);
-        go.transform.SetParent(parent, false);
-        go.transform.localPosition = new Vector3(0f, y, 0f);
-        go.SetActive(active);
-        return go;
-    }
-
-    static T Add<T>(string name, Transform parent, float y = 0f) where T : Component, new() => Make(name, parent, true, y).AddComponent<T>();
-
-    static Image Image(string name, Transform parent, float y = 0f) {
-        Image image = Add<Image>(name, parent, y);
-        image.sprite = Sprite(name);
-        return image;
-    }
+    // The menu scene as its file holds it: an object a line under its parent, with its components, its
+    // y position, and "off" when inactive. Each public field of its scripts points at the object of its name.
+    const string Scene = @"Menu MenuAnimationManager MenuController MenuItemArranger MenuTextController SplashScript MenuSizer LeaderboardController ProfileController AchievementController DebugScript TimeIndicatorScript ShopController SoundManager PopupManager Movements
+ MusicSource AudioSource
+Prefabs off
+ ReqManagerPrefab RequestManager
+ Gav4prefab GoogleAnalyticsScript
+ GlitterPrefab Image
+ RewardedTextPrefab Text
+Canvas
+ MenuHolder
+  Menu2
+   TopHeader 900
+   ProfileHeader 500
+   Logo Image 700
+   Crown Image 800
+   FlagImage Image 800
+   Settings Image 880
+   Info Image 880
+   OnlineCountHolder Image 600
+    OnlineCountText Text
+   LevelText Text
+   ProCounterHolder Image 300
+   RewardedButtonHolder Animator 300
+    RewardedButton Image Button
+     TVImage Image
+   RewardedLightAnim Image 450
+   ShopHolder 100
+    ShopRightAnim Image
+    ShopLeftAnim Image
+   AvatarRatingAnim Image
+   NickText Text
+   RatingText Text
+   SilverText Text
+   LeaderboardText Text
+   PrevSeasonText Text
+   TimeText Text
+   ItemHolder
+   AchievementHolder
+  SettingsPopup off
+  InfoPopup off
+  LanguageScreen off
+  DebugPanel off
+  NoConnectionPanel off
+ SplashImage Image off
+RateusManager PopupView
+ RatePopup off";
 
     static Sprite Sprite(string name) => Resources.Load<Sprite>(name);
 
     static void Build() {
-        GameObject menu = Make("Menu", null);
-        // First, so that its Start sets its instance before the menu's Start may show a rewarded ad.
-        MenuAnimationManager animations = menu.AddComponent<MenuAnimationManager>();
-        MenuController controller = menu.AddComponent<MenuController>();
-        MenuItemArranger arranger = menu.AddComponent<MenuItemArranger>();
-        MenuTextController texts = menu.AddComponent<MenuTextController>();
-        LeaderboardController leaderboards = menu.AddComponent<LeaderboardController>();
-        ProfileController profile = menu.AddComponent<ProfileController>();
-        ShopController shop = menu.AddComponent<ShopController>();
-        SoundManager sound = menu.AddComponent<SoundManager>();
-        PopupManager popups = menu.AddComponent<PopupManager>();
-
-        Transform prefabs = Make("Prefabs", null, false).transform;
-        RequestManager requestManager = Add<RequestManager>("RequestManager", prefabs);
-        requestManager.serverUrl = serverUrl;
-        controller.reqManagerPrefab = requestManager.gameObject;
-        controller.gav4prefab = Make("GoogleAnalytics", prefabs);
-        controller.gav4prefab.AddComponent<GoogleAnalyticsScript>();
-        animations.glitterPrefab = Image("Glitter", prefabs).gameObject;
-        animations.rewardedTextPrefab = Make("RewardText", prefabs);
-        animations.rewardedTextPrefab.AddComponent<Text>();
-
-        Transform canvas = Make("Canvas", null).transform;
-        Transform holder = menu.AddComponent<MenuSizer>().menuHolder = Make("MenuHolder", canvas).transform;
-        Transform menu2 = Make("Menu2", holder).transform;
-        arranger.headers = new[] { Make("TopHeader", menu2, true, 900f).transform, Make("ProfileHeader", menu2, true, 500f).transform };
-        arranger.logo = (controller.logo = Image("Logo", menu2, 700f)).transform;
-        arranger.crown = Image("Crown", menu2, 800f).transform;
-        controller.flagImage = Image("Flag", menu2, 800f);
-        arranger.settings = Image("SettingsButton", menu2, 880f).transform;
-        arranger.info = Image("InfoButton", menu2, 880f).transform;
-        controller.onlineCountHolder = Image("OnlineCountHolder", menu2, 600f);
-        controller.bannedSprite = Sprite("Banned");
-        texts.onlineCountText = Add<Text>("OnlineCount", controller.onlineCountHolder.transform);
-        texts.levelText = Add<Text>("Level", menu2);
-        Image("ProCounterHolder", menu2, 300f);
-        Transform rewardedHolder = animations.rewardedButtonHolder = Make("RewardedButtonHolder", menu2, true, 300f).transform;
-        rewardedHolder.gameObject.AddComponent<Animator>().enabled = false;
-        Transform rewardedButton = Image("RewardedButton", rewardedHolder).transform;
-        rewardedButton.gameObject.AddComponent<Button>();
-        Image("TVImage", rewardedButton);
+        List<GameObject> objects = new List<GameObject>();
+        Transform[] parents = new Transform[8];
+        foreach (string line in Scene.Split('\n')) {
+            string[] words = line.TrimStart().Split(' ');
+            int depth = line.Length - line.TrimStart().Length;
+            GameObject go = new GameObject(words[0]);
+            go.transform.SetParent(depth == 0 ? null : parents[depth - 1], false);
+            parents[depth] = go.transform;
+            foreach (string word in words.Skip(1)) {
+                if (word == "off") go.SetActive(false);
+                else if (float.TryParse(word, out float y)) go.transform.localPosition = new Vector3(0f, y, 0f);
+                else if (go.AddComponent(Type.GetType(word + ", Menu") ?? typeof(Image).Assembly.GetTypes().First(t => t.Name == word)) is Image image) image.sprite = Sprite(words[0]);
+            }
+            objects.Add(go);
+        }
+        GameObject Named(string name) => objects.Find(o => o.name.Equals(name, StringComparison.OrdinalIgnoreCase));
+        foreach (MonoBehaviour script in objects.SelectMany(o => o.GetComponents<MonoBehaviour>())) {
+            foreach (FieldInfo field in script.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance)) {
+                GameObject target = Named(field.Name);
+                object value = field.FieldType == typeof(GameObject) ? target : target?.GetComponent(field.FieldType);
+                if (value != null) field.SetValue(script, value);
+            }
+        }
+        GameObject menu = objects[0];
+        MenuAnimationManager animations = menu.GetComponent<MenuAnimationManager>();
         animations.rewardedButtonImages = new[] { Sprite("TV0"), Sprite("TV1") };
-        animations.rewardedLightAnim = Image("RewardedLight", menu2, 450f).transform;
-        animations.shopHolder = Make("ShopHolder", menu2, true, 100f).transform;
-        animations.shopRightAnim = Image("ShopRight", animations.shopHolder).transform;
-        animations.shopLeftAnim = Image("ShopLeft", animations.shopHolder).transform;
-        animations.avatarRatingAnim = Image("AvatarRating", menu2).transform;
-        profile.nickText = Add<Text>("Nick", menu2);
-        profile.ratingText = Add<Text>("Rating", menu2);
-        animations.rewardAmountText = profile.silverText = Add<Text>("Silver", menu2);
-        profile.silverText.text = "0";
-        leaderboards.leaderboardText = Add<Text>("Leaderboard", menu2);
-        leaderboards.prevSeasonText = Add<Text>("PrevSeason", menu2);
-        menu.AddComponent<TimeIndicatorScript>().timeText = Add<Text>("SeasonTime", menu2);
-        shop.itemHolder = Make("ShopItems", menu2).transform;
-        shop.avatars = new[] { Sprite("Avatars/0"), Sprite("Avatars/1"), Sprite("Avatars/2") };
-        menu.AddComponent<AchievementController>().achievementHolder = Make("Achievements", menu2).transform;
-        popups.settingsPopup = Make("SettingsPopup", holder, false);
-        popups.infoPopup = Make("InfoPopup", holder, false);
-        popups.languageScreen = Make("LanguageScreen", holder, false);
-        menu.AddComponent<DebugScript>().debugPanel = Make("DebugPanel", holder, false);
-        controller.noConnectionPanel = Make("NoConnectionPanel", holder, false);
-        menu.AddComponent<SplashScript>().splashImage = Image("Splash", canvas);
-        GameObject.Find("Canvas/Splash").SetActive(false);
-
-        sound.musicSource = menu.AddComponent<AudioSource>();
+        animations.rewardAmountText = Named("SilverText").GetComponent<Text>();
+        animations.rewardAmountText.text = "0";
+        menu.GetComponent<MenuItemArranger>().headers = new[] { Named("TopHeader").transform, Named("ProfileHeader").transform };
+        menu.GetComponent<ShopController>().avatars = new[] { Sprite("Avatars/0"), Sprite("Avatars/1"), Sprite("Avatars/2") };
+        menu.GetComponent<MenuController>().bannedSprite = Sprite("Banned");
+        SoundManager sound = menu.GetComponent<SoundManager>();
         sound.mainTheme = Resources.Load<AudioClip>("Sounds/MainTheme");
         sound.click = Resources.Load<AudioClip>("Sounds/Click");
-
-        menu.AddComponent<Movements>();
-        GameObject rateusManager = Make("RateusManager", null);
-        rateusManager.AddComponent<PopupView>().ratePopup = Make("RatePopup", rateusManager.transform, false);
+        Named("ReqManagerPrefab").GetComponent<RequestManager>().serverUrl = serverUrl;
     }
 }

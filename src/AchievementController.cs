@@ -5,7 +5,7 @@ public class AchievementController : MonoBehaviour {
 
     public Transform achievementHolder;
 
-    // An item per entry of the stored string (comma-separated 0/1); locked ones are faded.
+    // The stored string is comma-separated 0/1; locked ones are faded.
     public void CreateAchievements() {
         foreach (Transform old in achievementHolder) {
             Destroy(old.gameObject);

@@ -1,7 +1,6 @@
 using UnityEngine;
 
-// The Game scene's class. That scene is another part of the game and not in this project: the menu
-// only sets these flags before loading it.
+// The Game scene's class: that scene is another part of the game, not in this project.
 public class GameCycle : MonoBehaviour {
 
     public static bool fromMenu;

@@ -5,19 +5,18 @@ using UnityEngine;
 
 public static class LanguageScript {
 
-    public static Dictionary<string, string> strings = new Dictionary<string, string>();
+    public static Dictionary<string, string> strings = new();
 
     static string StringFile => Application.persistentDataPath + "/stringdata.dat";
 
     public static Sprite GetFlagImage() => Resources.Load<Sprite>("Flags/" + PlayerPrefsManager.GetLanguage());
 
-    // Reads the cached strings, or fetches the stored language's strings, caches them and reads them.
     public static void LoadStringData() {
         if (File.Exists(StringFile)) {
             strings = JsonMapper.ToObject<Dictionary<string, string>>(File.ReadAllText(StringFile));
             return;
         }
-        Dictionary<string, string> data = new Dictionary<string, string>();
+        Dictionary<string, string> data = new();
         data.Add("lang", PlayerPrefsManager.GetLanguage());
         RequestManager.instance.CreateRequest("strings.php", response => {
             if (response != "error") {

@@ -12,9 +12,8 @@ public class LeaderboardController : MonoBehaviour {
 
     public void ParsePrevSeasonData(JsonData data) => prevSeasonText.text = Lines(data);
 
-    // A line per entry: "rank. nick rating".
     string Lines(JsonData data) {
-        List<string> lines = new List<string>();
+        List<string> lines = new();
         for (int i = 0; i < data.Count; i++) {
             lines.Add((i + 1) + ". " + data[i]["nick"] + " " + data[i]["rating"]);
         }

@@ -5,7 +5,6 @@ public static class PlayerPrefsManager {
     public static string GetLanguage() => PlayerPrefs.GetString("language");
     public static void SetLanguage(string language) => PlayerPrefs.SetString("language", language);
 
-    // GetRealPro reads the flag that setPro stores.
     public static void setPro(int pro) => PlayerPrefs.SetInt("pro", pro);
     public static int GetRealPro() => PlayerPrefs.GetInt("pro");
     public static void SetNoAdMode(int noAdMode) => PlayerPrefs.SetInt("noAdMode", noAdMode);

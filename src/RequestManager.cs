@@ -14,7 +14,7 @@ public class RequestManager : MonoBehaviour {
         DontDestroyOnLoad(gameObject);
     }
 
-    public void CreateRequest(string page, Action<string> callback, Dictionary<string, string> data = null) => StartCoroutine(RequestThread(page, callback, data ?? new Dictionary<string, string>()));
+    public void CreateRequest(string page, Action<string> callback, Dictionary<string, string> data = null) => StartCoroutine(RequestThread(page, callback, data ?? new()));
 
     IEnumerator RequestThread(string page, Action<string> callback, Dictionary<string, string> data) {
         UnityWebRequest www = UnityWebRequest.Post(serverUrl + page, data);

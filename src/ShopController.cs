@@ -9,7 +9,6 @@ public class ShopController : MonoBehaviour {
 
     void Awake() => instance = this;
 
-    // An item per avatar, named by its index.
     public void CreateAvatars() {
         for (int i = 0; i < avatars.Length; i++) {
             GameObject item = new GameObject(i.ToString());

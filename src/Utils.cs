@@ -36,7 +36,7 @@ public static class Utils {
         return Tween(time, k => ChangeAlpha(graphic, Mathf.Lerp(start, alpha, k)));
     }
 
-    // Steps from the start value to the target a frame at a time over the time, ending on the target.
+    // A step a frame, ending on the target.
     static IEnumerator Tween(float time, Action<float> step) {
         for (float passed = 0f; passed < time; passed += Time.deltaTime) {
             step(passed / time);

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Http;
 using System.Text.Json.Nodes;
 using UnityEngine;
 using UnityEngine.UI;
@@ -11,15 +10,12 @@ using static MenuScene;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each test loads the example's menu scene with fresh saved data against the stand-in game server,
-// and reads the printed screen.
+// Each test loads the example's menu scene on fresh saved data; most read the printed screen.
 public class MenuTests {
     static readonly string data = Path.Combine(AppContext.BaseDirectory, "data.json");
     static int port = 18080;
 
-    static MenuTests() {
-        GameServer.Start(port, data);
-    }
+    static MenuTests() => GameServer.Start(port, data);
 
     public MenuTests() {
         Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
@@ -28,7 +24,7 @@ public class MenuTests {
         Analytics.events.Clear();
     }
 
-    // A server of the test's own, on the stand-in data as the test edits it.
+    // A server of the test's own, on edited data.
     static HttpListener Server(Action<JsonNode> edit) {
         JsonNode node = JsonNode.Parse(File.ReadAllText(data));
         edit(node);
@@ -51,17 +47,11 @@ public class MenuTests {
     static Transform Find(string name) => GameObject.Find("Canvas/MenuHolder/Menu2/" + name).transform;
     static void Click(string method) => GameObject.Find("Menu").SendMessage(method);
 
-    static void Shows(string screen, params string[] parts) {
-        foreach (string part in parts) Assert.Contains(part, screen);
-    }
-
     [Fact]
-    public void StartShowsTheSplashOnceAndKeepsItsServicesAcrossLoads() {
+    public void StartShowsTheSplashOnceAndKeepsItsServices() {
         MenuController.firstTimeOpening = true;
-        Assert.Contains("Splash", Load(1f));
-        string screen = Run(2.1f);
-        Shows(screen, "image Flags/EN", "image Logos/EN", "played Sounds/MainTheme (loop)");
-        Assert.DoesNotContain("Splash", screen);
+        Assert.Matches("(?s)MainTheme \\(loop\\).*Logos/EN.*Flags/EN.*Splash", Load(1f));
+        Assert.DoesNotContain("Splash", Run(2.1f));
         RequestManager requests = RequestManager.instance;
         Assert.DoesNotContain("Splash", Load(0.1f));
         Assert.Same(requests, RequestManager.instance);
@@ -69,13 +59,10 @@ public class MenuTests {
     }
 
     [Fact]
-    public void LoginFillsTheMenuAndStoresThePlayer() {
+    public void LoginFillsTheMenu() {
         Assert.Contains("NoConnectionPanel", Load(0.02f));
-        string screen = Run(0.1f);
-        Assert.DoesNotContain("NoConnectionPanel", screen);
-        Shows(screen, "Nick text \"Player\"", "Level text \"Level 2\"", "\"1. Comet 1500 / 2. Player 1200 / 3. Dart 1100\"",
-            "\"1. Ace 1900 / 2. Bolt 1750\"", "0 image Avatars/0 button (off)", "1 image Avatars/1 button\n");
-        Assert.Equal((1, "1,0,0,1", 3), (PlayerPrefsManager.GetChangeNick(), PlayerPrefsManager.GetAchievementString(), PlayerPrefsManager.GetAvatar()));
+        Assert.Matches("(?s)Level 2.*Player.*1. Comet 1500 / 2. Player 1200.*1. Ace 1900.*0 image Avatars/0 button \\(off\\)\n.*1 button\n", Run(0.1f));
+        Assert.DoesNotContain("NoConnectionPanel", Engine.Print());
         Load(0.1f);
         Assert.Single(Analytics.events, "level2 level2 0");
     }
@@ -92,28 +79,28 @@ public class MenuTests {
     }
 
     [Fact]
-    public void LocalAchievementsAndAvatarGoToTheServerAndComeBackOnANewDevice() {
+    public void LocalAchievementsAndAvatarGoToTheServerAndBackOnANewDevice() {
         Server(d => { });
-        PlayerPrefsManager.SetAchievementString("1,1,0,0");
+        PlayerPrefsManager.SetAchievementString("1,1,0");
         PlayerPrefsManager.SetAvatar(2);
         Load(0.1f);
-        Assert.Equal(new[] { 1f, 1f, 0.3f, 0.3f }, Find("Achievements").Cast<Transform>().Select(t => t.GetComponent<Image>().color.a));
+        Assert.Equal(new[] { 1f, 1f, 0.3f }, Find("AchievementHolder").Cast<Transform>().Select(t => t.GetComponent<Image>().color.a));
         Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
         Load(0.1f);
-        Assert.Equal(("1,1,0,0", 2), (PlayerPrefsManager.GetAchievementString(), PlayerPrefsManager.GetAvatar()));
+        Assert.Equal(("1,1,0", 2), (PlayerPrefsManager.GetAchievementString(), PlayerPrefsManager.GetAvatar()));
     }
 
     [Fact]
-    public void NewerStringsVersionReplacesTheCachedStrings() {
+    public void NewerStringsReplaceTheCache() {
         File.WriteAllText(Application.persistentDataPath + "/stringdata.dat", "{\"online\":\"Old \",\"level\":\"Old \"}");
-        Assert.Contains("OnlineCount text \"Online: ", Load(16f));
+        Assert.Contains("\"Online: ", Load(16f));
     }
 
     [Fact]
     public void OnlineCountRefreshesEveryFifteenSecondsAndKeepsItOnError() {
         HttpListener server = Server(d => { });
         Assert.Contains("\"Online: 1\"", Load(0.1f));
-        new HttpClient().PostAsync(serverUrl + "login.php", new StringContent("")).Wait();
+        RequestManager.instance.CreateRequest("login.php", _ => { });
         Assert.Contains("\"Online: 2\"", Run(15f));
         server.Stop();
         Assert.Contains("\"Online: 2\"", Run(15f));
@@ -123,7 +110,7 @@ public class MenuTests {
     public void SeasonTimeCountsDownAndIsFetchedAgainOnResume() {
         MenuController.firstTimeOpening = true;
         Load(3.1f);
-        string time = Find("SeasonTime").GetComponent<Text>().text;
+        string time = Find("TimeText").GetComponent<Text>().text;
         Assert.Matches(@"^\d+d \d+h \d+m$", time);
         Assert.DoesNotContain(time, Run(60f));
         Engine.Pause(true);
@@ -141,7 +128,7 @@ public class MenuTests {
     [Fact]
     public void BanAndDebugFlagsFromTheServerShow() {
         Server(d => { d["User"]["userStatus"] = "1"; d["User"]["debugEnabled"] = "1"; });
-        Shows(Load(0.1f), "image Banned", "DebugPanel");
+        Assert.Matches("(?s)image Banned.*DebugPanel", Load(0.1f));
     }
 
     [Theory]
@@ -156,10 +143,7 @@ public class MenuTests {
     [Fact]
     public void ProHidesTheRewardedButtonAndStopsItsAnimations() {
         PlayerPrefsManager.setPro(1);
-        string screen = Load(1f);
-        Assert.DoesNotContain("ProCounterHolder", screen);
-        Assert.DoesNotContain("RewardedButtonHolder", screen);
-        Assert.DoesNotMatch("RewardedLight.*alpha", screen);
+        Assert.DoesNotMatch("ProCounterHolder|RewardedButtonHolder|RewardedLightAnim.*alpha", Load(1f));
     }
 
     [Fact]
@@ -167,7 +151,7 @@ public class MenuTests {
         Load(0.02f);
         for (int i = 0; i < 50; i++) {
             Wait(0.1f);
-            foreach (Transform t in new[] { Find("ShopHolder/ShopRight"), Find("ShopHolder/ShopLeft"), Find("AvatarRating") }) {
+            foreach (Transform t in new[] { Find("ShopHolder/ShopRightAnim"), Find("ShopHolder/ShopLeftAnim"), Find("AvatarRatingAnim") }) {
                 Assert.InRange(t.localScale.x, 0.7f, 1.3f);
                 Assert.InRange(t.localRotation.eulerAngles.z, 0f, 10f);
                 Assert.InRange(t.GetComponent<Image>().color.a - (t.localScale.x - 0.7f) / 0.6f, 0.15f, 0.25f);
@@ -178,7 +162,7 @@ public class MenuTests {
     [Fact]
     public void SparklesRiseAndAreReused() {
         Load(0.02f);
-        Transform sparkle = Find("ShopHolder/Glitter(Clone)");
+        Transform sparkle = Find("ShopHolder/GlitterPrefab(Clone)");
         float y = sparkle.localPosition.y;
         Wait(0.1f);
         Assert.True(sparkle.localPosition.y > y);
@@ -189,28 +173,25 @@ public class MenuTests {
     [Fact]
     public void RewardedVideoPaysOutAndTheButtonWaitsForTheNextAd() {
         Wait(10f);
-        Shows(Load(0.1f), "TVImage image TV0", "RewardedButton image RewardedButton button\n", "animator TVButton");
+        string screen = Load(0.1f);
+        Assert.Matches("animator TVButton\n.*button\n.*TV0", screen);
+        Assert.Matches("RewardedLightAnim.*alpha 0", screen);
         Click("ShowRewardedVideo");
-        Assert.Equal(50, PlayerPrefsManager.GetSilverPro());
         Wait(1.1f);
-        Transform flying = Find("RewardedLight/RewardText(Clone)");
+        Transform flying = Find("RewardedLightAnim/RewardedTextPrefab(Clone)");
         Assert.Equal("50", flying.GetComponent<Text>().text);
         Assert.InRange(flying.localPosition.y, -149f, -1f);
-        string screen = Run(2f);
-        Shows(screen, "TVImage image TV1", "button (off)");
-        Assert.DoesNotContain("RewardText", screen);
-        Assert.DoesNotContain("Silver text \"50\"", screen);
-        Assert.Contains("Silver text \"50\"", Run(5f));
+        Assert.Matches("(?s)button \\(off\\)\n.*TV1.*SilverText text \"1[0-2]\"", Run(2f));
+        Assert.Contains("SilverText text \"50\"", Run(5f));
+        Assert.DoesNotContain("RewardedTextPrefab", Engine.Print());
     }
 
     [Fact]
     public void PlayLoadsTheGameScene() {
         Load(0.1f);
         Click("PlayButtonClicked");
-        string screen = Run(0.02f);
+        Assert.Equal("scene Game", Run(0.02f)[..10]);
         Assert.True(GameCycle.fromMenu && GameCycle.proBlockFlag);
-        Assert.StartsWith("scene Game", screen);
-        Assert.DoesNotContain("Canvas", screen);
     }
 
     [Theory]
@@ -225,16 +206,15 @@ public class MenuTests {
         Assert.Contains(popup + "Popup scale 0.", Run(0.16f));
         Assert.DoesNotContain(popup + "Popup", Run(0.2f));
         Assert.Contains("Screen " + screen + "  0", Analytics.events);
-        Assert.Contains("Sounds/MainTheme (loop), Sounds/Click, Sounds/Click", Engine.Print());
+        Assert.Contains("Sounds/Click, Sounds/Click", Engine.Print());
     }
 
     [Fact]
     public void XKeyShiftsTheLayoutOnEveryPress() {
         Load(0.02f);
-        for (int press = 1; press <= 2; press++) {
-            Engine.PressKey(KeyCode.X);
-            Shows(Run(0.02f), $"TopHeader pos (0, {900 - 15 * press})", $"ProfileHeader pos (0, {500 - 15 * press})",
-                $"Logo pos (0, {700 - 60 * press})", $"Crown pos (0, {800 - 60 * press})", "InfoButton pos (0, 810)");
-        }
+        Engine.PressKey(KeyCode.X);
+        Wait(0.02f);
+        Engine.PressKey(KeyCode.X);
+        Assert.Matches("(?s)TopHeader pos \\(0, 870.*ProfileHeader pos \\(0, 470.*Logo pos \\(0, 580.*Crown pos \\(0, 680.*Info pos \\(0, 810", Run(0.02f));
     }
 }

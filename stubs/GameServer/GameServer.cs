@@ -13,41 +13,36 @@ public static class GameServer {
     }
 
     public static HttpListener Start(int port, string dataFile) {
-        JsonNode data = JsonNode.Parse(File.ReadAllText(dataFile));
+        JsonNode data = JsonNode.Parse(File.ReadAllText(dataFile)), strings = data["Strings"];
+        data.AsObject().Remove("Strings");
         List<DateTime> logins = new();
-        HttpListener listener = new HttpListener();
+        HttpListener listener = new();
         listener.Prefixes.Add($"http://localhost:{port}/");
         listener.Start();
+        void Answer(HttpListenerContext context) {
+            var form = HttpUtility.ParseQueryString(new StreamReader(context.Request.InputStream).ReadToEnd());
+            string page = context.Request.Url.AbsolutePath;
+            DateTime now = DateTime.UtcNow;
+            int days = (8 - (int)now.DayOfWeek) % 7;
+            if (page == "/login.php") logins.Add(now);
+            string answer = page switch {
+                "/login.php" => data.ToJsonString(),
+                "/stat.php" => logins.Count(t => t > now.AddMinutes(-15)).ToString(),
+                // The season ends on Monday 00:00 UTC.
+                "/timeinfo.php" => ((int)(now.Date.AddDays(days == 0 ? 7 : days) - now).TotalMinutes).ToString(),
+                "/achievements.php" => (string)(data["User"]["achievements"] = form["ach"]),
+                "/changeavatar.php" => (string)(data["User"]["avatar"] = form["avatar"]),
+                "/strings.php" => strings[form["lang"] ?? ""]?.ToJsonString(),
+                _ => null
+            };
+            context.Response.StatusCode = answer == null ? 404 : 200;
+            using (StreamWriter writer = new StreamWriter(context.Response.OutputStream)) writer.Write(answer);
+        }
         new Thread(() => {
             while (listener.IsListening) {
-                try { Answer(listener.GetContext(), data, logins); } catch (HttpListenerException) { }
+                try { Answer(listener.GetContext()); } catch (HttpListenerException) { }
             }
         }) { IsBackground = true }.Start();
         return listener;
-    }
-
-    static void Answer(HttpListenerContext context, JsonNode data, List<DateTime> logins) {
-        var form = HttpUtility.ParseQueryString(new StreamReader(context.Request.InputStream).ReadToEnd());
-        DateTime now = DateTime.UtcNow;
-        int days = (8 - (int)now.DayOfWeek) % 7;
-        string answer = context.Request.Url.AbsolutePath switch {
-            "/login.php" => Login(data, logins),
-            "/stat.php" => logins.Count(t => t > now.AddMinutes(-15)).ToString(),
-            // The season ends on Monday 00:00 UTC.
-            "/timeinfo.php" => ((int)(now.Date.AddDays(days == 0 ? 7 : days) - now).TotalMinutes).ToString(),
-            "/achievements.php" => (string)(data["User"]["achievements"] = form["ach"]),
-            "/changeavatar.php" => (string)(data["User"]["avatar"] = form["avatar"]),
-            "/strings.php" => data["Strings"][form["lang"] ?? ""]?.ToJsonString(),
-            _ => null
-        };
-        context.Response.StatusCode = answer == null ? 404 : 200;
-        using (StreamWriter writer = new StreamWriter(context.Response.OutputStream)) writer.Write(answer);
-    }
-
-    static string Login(JsonNode data, List<DateTime> logins) {
-        logins.Add(DateTime.UtcNow);
-        JsonObject login = data.DeepClone().AsObject();
-        login.Remove("Strings");
-        return login.ToJsonString();
     }
 }

@@ -8,7 +8,7 @@ namespace UnityEngine {
     public class AudioSource : Behaviour {
         public AudioClip clip;
         public bool loop;
-        public readonly List<string> played = new List<string>();
+        public readonly List<string> played = new();
         public void Play() => played.Add(clip.name + (loop ? " (loop)" : ""));
         public void PlayOneShot(AudioClip once) => played.Add(once.name);
         internal override string Describe() => played.Count == 0 ? "" : " played " + string.Join(", ", played);

@@ -8,13 +8,13 @@ using System.Text;
 namespace UnityEngine;
 
 public static class Engine {
-    internal static readonly List<Transform> roots = new List<Transform>();
+    internal static readonly List<Transform> roots = new();
     internal static readonly List<(MonoBehaviour owner, IEnumerator routine, double at)> coroutines = new();
     internal static readonly List<(GameObject target, double at)> destroys = new();
     internal static double now;
     internal static string pendingScene;
     public static string sceneName;
-    public static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
+    public static readonly Dictionary<string, Action> scenes = new();
 
     internal static IEnumerable<GameObject> Tree(GameObject g) => g.transform.children.ToList().SelectMany(c => Tree(c.gameObject)).Prepend(g);
 

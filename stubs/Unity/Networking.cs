@@ -6,11 +6,11 @@ using System.Net.Http;
 namespace UnityEngine.Networking;
 
 public class UnityWebRequest {
-    static readonly HttpClient client = new HttpClient();
+    static readonly HttpClient client = new();
     string url;
     Dictionary<string, string> form;
     public string error;
-    public DownloadHandler downloadHandler = new DownloadHandler();
+    public DownloadHandler downloadHandler = new();
 
     public static UnityWebRequest Post(string uri, Dictionary<string, string> formFields) => new UnityWebRequest { url = uri, form = formFields };
 
@@ -18,7 +18,7 @@ public class UnityWebRequest {
         try {
             HttpResponseMessage response = client.PostAsync(url, new FormUrlEncodedContent(form)).Result;
             downloadHandler.text = response.Content.ReadAsStringAsync().Result;
-            if (!response.IsSuccessStatusCode) error = "HTTP/1.1 " + (int)response.StatusCode;
+            if (!response.IsSuccessStatusCode) error = response.StatusCode.ToString();
         }
         catch (AggregateException e) {
             error = e.InnerException.Message;

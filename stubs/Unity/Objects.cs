@@ -42,7 +42,7 @@ public class Object {
 }
 
 public class GameObject : Object {
-    internal readonly List<Component> components = new List<Component>();
+    internal readonly List<Component> components = new();
     internal bool kept;
     public Transform transform;
     public bool activeSelf { get; private set; } = true;
@@ -55,10 +55,14 @@ public class GameObject : Object {
 
     public bool activeInHierarchy => !destroyed && activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
     public void SetActive(bool value) => activeSelf = value;
-    public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
+    public T GetComponent<T>() => GetComponents<T>().FirstOrDefault();
+    public T[] GetComponents<T>() => components.OfType<T>().ToArray();
+    public Component GetComponent(System.Type type) => components.Find(type.IsInstanceOfType);
+    public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
-    public T AddComponent<T>() where T : Component, new() {
-        T component = new T { gameObject = this };
+    public Component AddComponent(System.Type type) {
+        Component component = (Component)System.Activator.CreateInstance(type);
+        component.gameObject = this;
         components.Add(component);
         return component;
     }
@@ -113,7 +117,7 @@ public class Transform : Component, IEnumerable {
     public Vector3 localPosition = Vector3.zero, localScale = Vector3.one;
     public Quaternion localRotation = Quaternion.identity;
     public Transform parent { get; private set; }
-    internal readonly List<Transform> children = new List<Transform>();
+    internal readonly List<Transform> children = new();
     internal List<Transform> Siblings => parent == null ? Engine.roots : parent.children;
     public Vector3 position => parent == null ? localPosition : parent.position + localPosition;
 

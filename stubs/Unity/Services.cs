@@ -17,16 +17,14 @@ public class AsyncOperation { }
 public class Logger { public bool logEnabled = true; }
 
 public static class Debug {
-    public static readonly Logger unityLogger = new Logger();
-    public static void Log(object message) {
-        if (unityLogger.logEnabled) Console.WriteLine(message);
-    }
+    public static readonly Logger unityLogger = new();
+    public static void Log(object message) { if (unityLogger.logEnabled) Console.WriteLine(message); }
 }
 
 public enum KeyCode { X }
 public static class Input {
     public static bool multiTouchEnabled = true;
-    internal static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
+    internal static readonly HashSet<KeyCode> down = new();
     public static bool GetKeyDown(KeyCode key) => down.Contains(key);
 }
 
@@ -47,16 +45,16 @@ public static class PlayerPrefs {
         return values;
     }
 
-    static string Get(string key, object defaultValue) => Values().GetValueOrDefault(key, Convert.ToString(defaultValue, CultureInfo.InvariantCulture));
+    static string Get(string key, string none) => Values().GetValueOrDefault(key, none);
 
     static void Set(string key, object value) {
         Values()[key] = Convert.ToString(value, CultureInfo.InvariantCulture);
         File.WriteAllText(FilePath, JsonSerializer.Serialize(values));
     }
 
-    public static string GetString(string key, string defaultValue = "") => Get(key, defaultValue);
-    public static int GetInt(string key, int defaultValue = 0) => int.Parse(Get(key, defaultValue));
-    public static float GetFloat(string key, float defaultValue = 0f) => float.Parse(Get(key, defaultValue), CultureInfo.InvariantCulture);
+    public static string GetString(string key) => Get(key, "");
+    public static int GetInt(string key) => int.Parse(Get(key, "0"));
+    public static float GetFloat(string key) => float.Parse(Get(key, "0"), CultureInfo.InvariantCulture);
     public static void SetInt(string key, int value) => Set(key, value);
     public static void SetFloat(string key, float value) => Set(key, value);
     public static void SetString(string key, string value) => Set(key, value);

@@ -19,7 +19,7 @@ public static class AdNetwork {
 }
 
 public static class Analytics {
-    public static readonly List<string> events = new List<string>();
+    public static readonly List<string> events = new();
 
     public static void LogEvent(params object[] values) {
         events.Add(string.Join(" ", values));
