@@ -21,6 +21,7 @@ public class MenuTests {
         Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
         if (RequestManager.instance != null) UnityEngine.Object.Destroy(RequestManager.instance.gameObject);
         serverUrl = "http://localhost:18080/";
+        Screen.width = 1080;
         Analytics.events.Clear();
     }
 
@@ -50,7 +51,8 @@ public class MenuTests {
     [Fact]
     public void StartShowsTheSplashOnceAndKeepsItsServices() {
         MenuController.firstTimeOpening = true;
-        Assert.Matches("(?s)MainTheme \\(loop\\).*Logos/EN.*Flags/EN.*Splash", Load(1f));
+        Screen.width = 1440;
+        Assert.Matches("(?s)MainTheme \\(loop\\).*MenuHolder scale 0.75.*Logos/EN.*Flags/EN.*Splash", Load(1f));
         Assert.DoesNotContain("Splash", Run(2.1f));
         RequestManager requests = RequestManager.instance;
         Assert.DoesNotContain("Splash", Load(0.1f));
