@@ -40,7 +40,7 @@ public static class GameServer {
         }
         new Thread(() => {
             while (listener.IsListening) {
-                try { Answer(listener.GetContext()); } catch (HttpListenerException) { }
+                try { Answer(listener.GetContext()); } catch (Exception) { }
             }
         }) { IsBackground = true }.Start();
         return listener;
