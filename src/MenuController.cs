@@ -107,6 +107,7 @@ public class MenuController : MonoBehaviour {
             AdManager.ShowRewarded();
 
         SetBanStatus();
+        DisableRewardedIfPro();
 
         // The analytics object is created at the top of Start if it is missing, so the instance
         // exists here.
@@ -368,8 +369,8 @@ public class MenuController : MonoBehaviour {
         if(PlayerPrefsManager.GetRealPro() == 1 || PlayerPrefsManager.GetRealPro() == 9) {
             // These lookups use full hierarchy paths, so renaming or moving the objects breaks
             // them.
-            GameObject.Find(@"Canvas/MenuHolder/Menu2/ProCounterHolder").SetActive(false);
-            GameObject.Find(@"Canvas/MenuHolder/Menu2/RewardedButtonHolder").SetActive(false);
+            GameObject.Find(@"Canvas/MenuHolder/Menu2/ProCounterHolder")?.SetActive(false);
+            GameObject.Find(@"Canvas/MenuHolder/Menu2/RewardedButtonHolder")?.SetActive(false);
         }
     }
 }

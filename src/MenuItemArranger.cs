@@ -43,6 +43,10 @@ public class MenuItemArranger : MonoBehaviour {
 
         temp = settings.localPosition;
         temp.y -= yMoni + 10f;
+        settings.localPosition = temp;
+
+        temp = info.localPosition;
+        temp.y -= yMoni + 10f;
         info.localPosition = temp;
     }
 }

@@ -10,7 +10,6 @@ using static MenuScene;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each test loads the example's menu scene on fresh saved data; most read the printed screen.
 public class MenuTests {
     static readonly string data = Path.Combine(AppContext.BaseDirectory, "data.json");
     static int port = 18080;
@@ -25,7 +24,6 @@ public class MenuTests {
         Analytics.events.Clear();
     }
 
-    // A server of the test's own, on edited data.
     static HttpListener Server(Action<JsonNode> edit) {
         JsonNode node = JsonNode.Parse(File.ReadAllText(data));
         edit(node);
@@ -217,6 +215,6 @@ public class MenuTests {
         Engine.PressKey(KeyCode.X);
         Wait(0.02f);
         Engine.PressKey(KeyCode.X);
-        Assert.Matches("(?s)TopHeader pos \\(0, 870.*ProfileHeader pos \\(0, 470.*Logo pos \\(0, 580.*Crown pos \\(0, 680.*Info pos \\(0, 810", Run(0.02f));
+        Assert.Matches("(?s)TopHeader pos \\(0, 870.*ProfileHeader pos \\(0, 470.*Logo pos \\(0, 580.*Crown pos \\(0, 680.*Settings pos \\(0, 740.*Info pos \\(0, 740", Run(0.02f));
     }
 }
