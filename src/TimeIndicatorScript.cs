@@ -5,7 +5,7 @@ using UnityEngine.UI;
 public class TimeIndicatorScript : MonoBehaviour {
 
     public Text timeText;
-    float secondsLeft;
+    double secondsLeft;
 
     public void Init(short minutesLeft) {
         secondsLeft = minutesLeft * 60f;
