@@ -41,7 +41,7 @@ public class MenuController : MonoBehaviour {
         AdManager.HideBanner();
 
         if (GoogleAnalyticsScript.instance == null) {
-            GameObject gav4obj = (GameObject)Instantiate(gav4prefab);
+            GameObject gav4obj = Instantiate(gav4prefab);
             gav4obj.name = "GoogleAnalytics";
         }
         
@@ -65,7 +65,7 @@ public class MenuController : MonoBehaviour {
 
             textController = GetComponent<MenuTextController>();
             if (RequestManager.instance == null) {
-                GameObject reqManager = (GameObject)Instantiate(reqManagerPrefab);
+                GameObject reqManager = Instantiate(reqManagerPrefab);
                 reqManager.name = "RequestManager";
             }
             LanguageScript.LoadStringData();
