@@ -11,7 +11,7 @@ public class MenuItemArranger : MonoBehaviour {
     /// <summary>
     /// Logo and crown move down 60 units and headers 15 units, in local space.
     /// </summary>
-    const float yMoni = 60f;
+    const float yLogo = 60f;
     const float yHeaders = 15f;
 
     void Start() {
@@ -34,19 +34,19 @@ public class MenuItemArranger : MonoBehaviour {
         }
 
         Vector3 temp = logo.localPosition;
-        temp.y -= yMoni;
+        temp.y -= yLogo;
         logo.localPosition = temp;
 
         temp = crown.localPosition;
-        temp.y -= yMoni;
+        temp.y -= yLogo;
         crown.localPosition = temp;
 
         temp = settings.localPosition;
-        temp.y -= yMoni + 10f;
+        temp.y -= yLogo + 10f;
         settings.localPosition = temp;
 
         temp = info.localPosition;
-        temp.y -= yMoni + 10f;
+        temp.y -= yLogo + 10f;
         info.localPosition = temp;
     }
 }
