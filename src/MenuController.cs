@@ -289,7 +289,7 @@ public class MenuController : MonoBehaviour {
 
     public void SettingsButtonClicked() {
         SoundManager.instance.Click();
-        PopupManager.instance.OpenSettingsPopup(PopupManager.PopupTransactionTime);
+        PopupManager.instance.OpenSettingsPopup(PopupManager.PopupTransitionTime);
 
 
         GoogleAnalyticsScript.instance.LogEvent("Screen", "Settings Screen", string.Empty, 0);
@@ -298,19 +298,19 @@ public class MenuController : MonoBehaviour {
 
     public void SettingsCloseButtonClicked() {
         SoundManager.instance.Click();
-        PopupManager.instance.CloseSettingsPopup(PopupManager.PopupTransactionTime);
+        PopupManager.instance.CloseSettingsPopup(PopupManager.PopupTransitionTime);
     }
 
     public void InfoButtonClicked() {
         SoundManager.instance.Click();
-        PopupManager.instance.OpenInfoPopup(PopupManager.PopupTransactionTime);
+        PopupManager.instance.OpenInfoPopup(PopupManager.PopupTransitionTime);
         GoogleAnalyticsScript.instance.LogEvent("Screen", "Help Screen", string.Empty, 0);
         GoogleAnalyticsScript.instance.LogFirebaseEvent("s_help", "screenhelp", 0f);
     }
 
     public void InfoCloseButtonClicked() {
         SoundManager.instance.Click();
-        PopupManager.instance.CloseInfoPopup(PopupManager.PopupTransactionTime);
+        PopupManager.instance.CloseInfoPopup(PopupManager.PopupTransitionTime);
     }
 
     void ParseTimeIndicator(string str) {

@@ -4,7 +4,7 @@ using UnityEngine;
 public class PopupManager : MonoBehaviour {
 
     public static PopupManager instance;
-    public static float PopupTransactionTime = 0.3f;
+    public static float PopupTransitionTime = 0.3f;
     public GameObject settingsPopup;
     public GameObject infoPopup;
     public GameObject languageScreen;
